@@ -40,7 +40,7 @@ namespace ZenbeVik{
 		bool DisabledAutomaticFetchInterstitial { get; set; }
 
 		bool ShowInterstitial(AdvertisingEvent e);
-		void FetchInterstitial(AdvertisingEvent e);
+		void FetchInterstitial(AdvertisingEvent e = null);
 		bool isAvailableInterstitial ();
 	}
 
@@ -49,7 +49,7 @@ namespace ZenbeVik{
 		bool DisabledAutomaticFetchVideo { get; set; }
 		
 		bool ShowVideo(AdvertisingEvent e);
-		void FetchVideo(AdvertisingEvent e);
+		void FetchVideo(AdvertisingEvent e = null);
 		bool isAvailableVideo ();
 	}
 }

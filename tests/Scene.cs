@@ -1,0 +1,72 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using Stubs;
+using UnityEngine;
+using Xunit;
+using ZenbeVik;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// Builds a game's scene on the stand-in host, as the example does, on a new device; the web service answers from
+// files that the test writes.
+public class Scene : IDisposable
+{
+    public readonly GameObject Objects;
+    public readonly List<string> Events = new List<string>();
+    private readonly string m_folder = Path.Combine(Path.GetTempPath(), "zenbevik-" + Guid.NewGuid());
+
+    public Scene(string priority = "{\"PRIORIDAD\": [{\"OC\": 1, \"CA\": 1, \"PRIORIDAD\": \"1,3,4\", \"ES\": \"1,4,3\"}]}")
+    {
+        Device.Reset();
+        Advertising.OnNetworkConnected = Advertising.OnNetworkDisconnected = null;
+        Directory.CreateDirectory(m_folder);
+        Environment.SetEnvironmentVariable("ZENBEVIK_WEBSERVICE", m_folder);
+        Answer("RequestPriority", priority);
+        Objects = new GameObject("Advertising");
+        Objects.SetActive(false);
+        Objects.AddComponent<Advertising>();
+    }
+
+    public T Add<T>(Action<T> setup = null) where T : Component
+    {
+        T component = Objects.AddComponent<T>();
+        setup?.Invoke(component);
+        return component;
+    }
+
+    public AdvertisingAdMobile AddAdMobile()
+    {
+        return Add<AdvertisingAdMobile>(a => a.actived = a.enabledInterstitial = a.enabledBanner = true);
+    }
+
+    // Activates the scene, as a loaded scene is, and runs the frames that the start needs.
+    public Scene Start(float seconds = 1)
+    {
+        Objects.SetActive(true);
+        return Run(seconds);
+    }
+
+    public Scene Run(float seconds)
+    {
+        for (float t = 0; t < seconds; t += 0.1f)
+            PlayerLoop.RunFrame(0.1f);
+        return this;
+    }
+
+    public void Answer(string request, string json)
+    {
+        File.WriteAllText(Path.Combine(m_folder, request + ".json"), json);
+    }
+
+    public AdvertisingEvent Listener()
+    {
+        return new AdvertisingEvent { CallbackResult = e => Events.Add(e.EventType + (e.Advertising == null ? "" : " " + e.Advertising.Id)) };
+    }
+
+    public void Dispose()
+    {
+        Environment.SetEnvironmentVariable("ZENBEVIK_WEBSERVICE", null);
+        Directory.Delete(m_folder, true);
+    }
+}
