@@ -219,17 +219,17 @@ namespace ZenbeVik
             foreach (IAdvertising adv in adsInterfaces)
             {
                 // Networks that are already initialised are skipped, so a reconnect does not
-                // initialise them again. They are also not re-added to m_advertisings, because
+                // initialise them again. They are still re-added to m_advertisings below, because
                 // this dictionary is rebuilt on every call.
                 if (adv.Actived && !adv.isInitializer())
                 {
                     adv.Initializate(EventInterstitialPriority);
-                    // A network is registered only if its own Initializate succeeded.
-                    // Dictionary.Add throws if two components share an Id.
-                    if (adv.Actived && adv.isInitializer())
-                    {
-                        m_advertisings.Add(adv.Id, adv);
-                    }
+                }
+                // A network is registered once its own Initializate has succeeded, in this call
+                // or an earlier one. Dictionary.Add throws if two components share an Id.
+                if (adv.Actived && adv.isInitializer())
+                {
+                    m_advertisings.Add(adv.Id, adv);
                 }
             }
 

@@ -11,7 +11,7 @@ namespace ZenbeVik {
 		public string VungleId = "xxxxxxxxxxxxxxxxxxxxxxxx";
 		
 		/// <summary>
-		/// Nothing sets this, so isInitializer always returns false.
+		/// Set once Initializate has started the SDK.
 		/// </summary>
 		private bool m_initializer = false;
 		private int id = Advertising.VUNGLE;
@@ -63,6 +63,14 @@ namespace ZenbeVik {
 			m_eventAdvertising = e;
 			if(actived) {
 				Debug.Log("AdvertisingVungle::Initializate()");
+
+				Vungle.init(VungleId);
+				Vungle.onAdStartedEvent += onAdStartedEvent;
+				Vungle.onAdEndedEvent += onAdEndedEvent;
+				Vungle.onCachedAdAvailableEvent += onCachedAdAvailableEvent;
+				Vungle.onAdViewedEvent += onAdViewedEvent;
+
+				m_initializer = true;
 			}
 		}
 		
@@ -71,21 +79,34 @@ namespace ZenbeVik {
 		}
 		
 		/// <summary>
-		/// Always returns false, but a non-null listener still replaces the stored one for later
-		/// callbacks.
+		/// Plays the ad when one is available, else reports Failed; a non-null listener replaces the
+		/// stored one for later callbacks.
 		/// </summary>
 		public bool ShowVideo(AdvertisingEvent e=null){
 			if(e != null) m_event = e;
+
+			if(isAvailableVideo()) {
+				Vungle.playAd();
+				return true;
+			}
+			else if(m_event != null && m_event.CallbackResult != null) {
+				m_event.CallbackResult(new EventResult(EventTypes.Failed, this));
+			}
 
 			return false;
 		}
 		
 		public void FetchVideo(AdvertisingEvent e=null){
 			if(e != null) m_event = e;
+
+			// The SDK caches on its own; this only reports a video that is already available.
+			if(m_event != null && m_event.CallbackResult != null && isAvailableVideo()) {
+				m_event.CallbackResult(new EventResult(EventTypes.FetchSuccess, this));
+			}
 		}
 		
 		public bool isAvailableVideo(){
-			return false;
+			return m_initializer && Vungle.isAdvertAvailable();
 		}
 
 		public void onAdStartedEvent() {

@@ -34,3 +34,23 @@ public class StartTests
         }
     }
 }
+
+public class RegistryTests
+{
+    [Fact]
+    public void GetAdvertisingAnswersTheSameNetworkBeforeAndAfterAChangeOfConnectionType()
+    {
+        using (Scene scene = new Scene())
+        {
+            scene.AddAdMobile();
+            scene.Start();
+            IAdvertising before = Advertising.Instance.getAdvertising(Advertising.ADMOBILE);
+
+            Device.ConnectionType = 0;
+            scene.Run(3);
+
+            Assert.NotNull(before);
+            Assert.Same(before, Advertising.Instance.getAdvertising(Advertising.ADMOBILE));
+        }
+    }
+}

@@ -31,6 +31,7 @@ namespace Stubs
             com.zenbevik.Unity.UnityPlayerResizable.Reset();
             AppLovin.Reset();
             AdColony.Reset();
+            Vungle.Reset();
             ChartboostSDK.Chartboost.Reset();
         }
     }
