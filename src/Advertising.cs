@@ -455,12 +455,13 @@ namespace ZenbeVik
                 yield break;
             }
 
+            int current = CurrentPriority;
             for (int i = 0; i < list.Length; i++)
             {
                 // With rotation on, the scan starts at the stored CurrentPriority and wraps
                 // around. For example, with 7 entries and CurrentPriority 3, the indices tried are
                 // 3,4,5,6,0,1,2. With rotation off, the list is always tried from the start.
-                int index = (enableRotation ? (i + CurrentPriority) % list.Length : i);
+                int index = (enableRotation ? (i + current) % list.Length : i);
                 if (isSupportInterstitial(list[index]))
                 {
                     if (isAvailableInterstitial(list[index]))

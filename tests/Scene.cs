@@ -70,3 +70,22 @@ public class Scene : IDisposable
         Directory.Delete(m_folder, true);
     }
 }
+
+// A network whose every show fails, as an SDK that refuses an ad it said it had.
+public class FailingNetwork : MonoBehaviour, IAdvertisingInterstitial
+{
+    public int Id { get { return Advertising.HEYZAP; } }
+    public bool Actived { get { return true; } set { } }
+    public bool EnabledInterstitial { get { return true; } set { } }
+    public bool DisabledAutomaticFetchInterstitial { get; set; }
+    public void Initializate(AdvertisingEvent e) { }
+    public bool isInitializer() { return true; }
+    public void FetchInterstitial(AdvertisingEvent e = null) { }
+    public bool isAvailableInterstitial() { return true; }
+
+    public bool ShowInterstitial(AdvertisingEvent e)
+    {
+        e.CallbackResult(new EventResult(EventTypes.Failed, this));
+        return false;
+    }
+}
