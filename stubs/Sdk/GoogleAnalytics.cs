@@ -1,5 +1,5 @@
 // Stand-in for the Android Native plug-in's Google Analytics (SA_Singleton, AndroidGoogleAnalytics, GPLogLevel): it
-// keeps the tracker's settings and the views that it sent, and logs each call.
+// keeps the tracker's settings and the views that it was asked to send, and logs each call.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -37,8 +37,7 @@ public class AndroidGoogleAnalytics : SA_Singleton<AndroidGoogleAnalytics>
 
     public void SendView(string screenName)
     {
-        Debug.Log("AndroidGoogleAnalytics::SendView() > " + screenName + (Tracking ? "" : " (not tracking, dropped)"));
-        if (Tracking)
-            Views.Add(screenName);
+        Debug.Log("AndroidGoogleAnalytics::SendView() > " + screenName + (Tracking ? "" : " (not tracking)"));
+        Views.Add(screenName);
     }
 }
