@@ -8,22 +8,32 @@ namespace Stubs
 
     public static class Device
     {
-        public static bool Online = true;
-        // ConnectivityManager.TYPE_WIFI; TYPE_MOBILE is 0.
-        public static int ConnectionType = 1;
-        public static string GoogleAccount = "player@example.com";
-        public static int ApiLevel = 23;
-        public static float Density = 1f;
-        public static Viewer Viewer = Viewer.Closes;
+        public static bool Online;
+        public static int ConnectionType;
+        public static string GoogleAccount;
+        public static int ApiLevel;
+        public static float Density;
+        public static Viewer Viewer;
 
-        public static void Reset()
+        static Device()
+        {
+            Defaults();
+        }
+
+        private static void Defaults()
         {
             Online = true;
+            // ConnectivityManager.TYPE_WIFI; TYPE_MOBILE is 0.
             ConnectionType = 1;
             GoogleAccount = "player@example.com";
             ApiLevel = 23;
             Density = 1f;
             Viewer = Viewer.Closes;
+        }
+
+        public static void Reset()
+        {
+            Defaults();
             UnityEngine.PlayerLoop.Reset();
             UnityEngine.PlayerPrefs.s_ints.Clear();
             UnityEngine.Application.Reset();

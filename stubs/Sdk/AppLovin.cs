@@ -49,7 +49,6 @@ public class AppLovin
         s_rewarded = false;
         Debug.Log("AppLovin::ShowRewardedInterstitial()");
         PlayerLoop.Post(() => {
-            Send("DISPLAYEDREWARDED");
             if (Device.Viewer != Viewer.LeavesEarly)
                 Send("REWARDAPPROVEDINFO");
             Send("HIDDENREWARDED");

@@ -104,8 +104,7 @@ namespace UnityEngine
 
         internal static void Reset()
         {
-            GameObject.s_all.ToList().ForEach(g => g.m_components.ForEach(c => c.m_destroyed = g.m_destroyed = true));
-            GameObject.s_all.Clear();
+            GameObject.s_all.ToList().ForEach(Object.DestroyImmediate);
             s_starting.Clear();
             s_routines.Clear();
             s_queued.Clear();
