@@ -1,6 +1,7 @@
 using UnityEngine;
 using Xunit;
 using ZenbeVik;
+using ZenbeVik.Utility;
 
 public class ServiceTests
 {
@@ -28,6 +29,29 @@ public class ServiceTests
             scene.Start();
 
             Assert.Equal(42, WebService.getUserId());
+        }
+    }
+
+    [Fact]
+    public void TheAndroidHelpersAndRequestsAnswerAsAGameCallsThem()
+    {
+        using (Scene scene = new Scene())
+        {
+            scene.Add<WebService>(w => w.ApplicationId = 9);
+            scene.Start();
+            string answer = null;
+            RequestPriority request = new RequestPriority(RequestPriority.MOBILE, new RequestListener(json => answer = json));
+
+            Assert.Equal((9, true), (WebService.getApplicationId(), WebService.getContext() != null));
+            Assert.Equal(("player@example.com", 23), (Account.getGoogleAccount(), Build.VERSION.SDK_INIT));
+            Assert.Equal(Connectivity.WIFI, Connectivity.getNetworkInfo(Connectivity.WIFI).getType());
+            Assert.Equal(RequestPriority.MOBILE, request.getConntectionType());
+            request.setConntectionType(RequestPriority.WIFI);
+            Assert.Equal(RequestPriority.WIFI, request.getConntectionType());
+            request.execute();
+            scene.Run(0.1f);
+            Assert.Contains("\"PRIORIDAD\"", answer);
+            Assert.Equal(21, new RequestInitializateChartboost(21, new RequestListener()).getSdk());
         }
     }
 

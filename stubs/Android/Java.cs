@@ -57,6 +57,11 @@ namespace com.zenbevik.Utility
             return Device.Online ? new android.net.NetworkInfo(Device.ConnectionType) : null;
         }
 
+        public static android.net.NetworkInfo getNetworkInfo(int type, object context)
+        {
+            return Device.Online && Device.ConnectionType == type ? new android.net.NetworkInfo(type) : null;
+        }
+
         public static bool isNetworkConnected(object context)
         {
             return Device.Online;

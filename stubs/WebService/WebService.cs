@@ -16,7 +16,9 @@ namespace com.zenbevik.WebService
         private static int s_userId;
 
         public static void setContext(object context) { s_context = context; }
+        public static object getContext() { return s_context; }
         public static void setApplicationId(int applicationId) { s_applicationId = applicationId; }
+        public static int getApplicationId() { return s_applicationId; }
         public static void setUserId(int userId) { s_userId = userId; }
         public static int getUserId() { return s_userId; }
 
@@ -55,7 +57,13 @@ namespace com.zenbevik.WebService
 
     public class RequestPriority : Request
     {
+        private string m_conntectionType;
+
         public RequestPriority(AndroidJavaProxy listener) : base(listener) { }
+        public RequestPriority(string conntectionType, AndroidJavaProxy listener) : base(listener) { m_conntectionType = conntectionType; }
+
+        public string getConntectionType() { return m_conntectionType; }
+        public void setConntectionType(string conntectionType) { m_conntectionType = conntectionType; }
     }
 
     public class RequestInsertUser : Request
@@ -65,6 +73,11 @@ namespace com.zenbevik.WebService
 
     public class RequestInitializateChartboost : Request
     {
+        private readonly int m_sdk;
+
         public RequestInitializateChartboost(AndroidJavaProxy listener) : base(listener) { }
+        public RequestInitializateChartboost(int sdk, AndroidJavaProxy listener) : base(listener) { m_sdk = sdk; }
+
+        public int getSdk() { return m_sdk; }
     }
 }
