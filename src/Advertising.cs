@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 
 using UnityEngine;
@@ -342,7 +343,7 @@ namespace ZenbeVik
                         if (_dictionary.ContainsKey("BV"))
                             AdvertisingChartboost.Instance.build = (int)((Int64)_dictionary["BV"]);
                         if (_dictionary.ContainsKey("VAL"))
-                            AdvertisingChartboost.Instance.values = Array.ConvertAll<string, float>(((string)_dictionary["VAL"]).Split(','), s => float.Parse(s));
+                            AdvertisingChartboost.Instance.values = Array.ConvertAll<string, float>(((string)_dictionary["VAL"]).Split(','), s => float.Parse(s, CultureInfo.InvariantCulture));
                         if (_dictionary.ContainsKey("CACT"))
                             AdvertisingChartboost.Instance.cact = (((Int64)_dictionary["CACT"]) == 0 ? false : true);
 
@@ -838,7 +839,7 @@ namespace ZenbeVik
                     Initializate();
 
                     // is initializate
-                    if (m_initializate && !m_request && m_requestPriority != null)
+                    if (m_initializate && !m_request)
                     {
                         // Download all interstitial and video
                         AutomaticAllFetch();

@@ -137,7 +137,7 @@ namespace ZenbeVik
 			
 			// m_initializer alone does not guarantee m_interstitial exists; it is null when
 			// enabledInterstitial was off at start-up.
-			if(m_initializer && m_interstitial.IsLoaded()){
+			if(m_initializer && m_interstitial != null && m_interstitial.IsLoaded()){
 				m_interstitial.Show();
 				return true;
 			}
@@ -157,9 +157,11 @@ namespace ZenbeVik
 			}
 			
 			if(!isAvailableInterstitial()){
-				// Loading goes through even before initialisation; only the FetchSuccess answer
-				// for an already loaded ad is gated.
-				m_interstitial.LoadAd(m_adMobileBuilder.Build());
+				// Nothing loads until the interstitial exists, that is after Initializate with
+				// interstitials enabled.
+				if(m_interstitial != null){
+					m_interstitial.LoadAd(m_adMobileBuilder.Build());
+				}
 			}
 			else if(m_initializer && m_eventInterstitial != null && m_eventInterstitial.CallbackResult != null){
 				m_eventInterstitial.CallbackResult(new EventResult(EventTypes.FetchSuccess, this));
@@ -169,7 +171,7 @@ namespace ZenbeVik
 
 		public bool isAvailableInterstitial()
 		{
-			return m_initializer && m_interstitial.IsLoaded();
+			return m_initializer && m_interstitial != null && m_interstitial.IsLoaded();
 		}
 
 		// BANNER
@@ -193,8 +195,9 @@ namespace ZenbeVik
 				
 				m_positionBanner = position;
 				// Reset before updateOverlap so the padding of the new position is cleared rather
-				// than reserved.
+				// than reserved; the new banner has not loaded yet.
 				m_showBanner = false;
+				m_availableBanner = false;
 				updateOverlap();
 				
 				// The cast assumes BannerPosition values line up one to one with AdPosition.
@@ -233,13 +236,7 @@ namespace ZenbeVik
 		/// </summary>
 		private void updateOverlap(){
 
-			if(m_showBanner){
-				
-				if(!disabledOverlapBanner){
-					// Overlap allowed: the banner is drawn over the game and the padding is left
-					// as it is.
-					return;
-				}
+			if(m_showBanner && disabledOverlapBanner){
 				
 				switch(m_positionBanner){
 					case BannerPosition.Bottom:
@@ -266,15 +263,15 @@ namespace ZenbeVik
 		
 		public bool ShowBanner()
 		{
-			// A banner that has not loaded is never shown, and the shown flag is cleared so later
-			// hides do nothing.
+			// A banner that has not loaded is never shown; the shown flag is cleared only when
+			// there is no banner, so a visible one can still be hidden.
 			if(m_banner != null && !m_showBanner && isAvailableBanner()){
 				m_banner.Show();
 				m_showBanner = true;
 				updateOverlap();
 				return true;
 			}
-			else{
+			else if(m_banner == null){
 				m_showBanner = false;
 			}
 			
@@ -283,7 +280,7 @@ namespace ZenbeVik
 		
 		public void HideBanner()
 		{
-			if(m_banner != null  && m_showBanner && isAvailableBanner()){
+			if(m_banner != null  && m_showBanner){
 				m_banner.Hide();
 				m_showBanner = false;
 				updateOverlap();

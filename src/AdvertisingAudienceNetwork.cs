@@ -59,8 +59,8 @@ namespace ZenbeVik
 					}
 				}
 
-				// The ad is only created when actived, so calling Fetch or Show before
-				// Initializate dereferences null.
+				// The ad is only created when actived, so Fetch and Show before Initializate
+				// load and show nothing.
 				m_interstitial = new InterstitialAd(AudienceNetworkPlacementId);
 				m_interstitial.OnError += OnError;
 				m_interstitial.OnAdClicked += OnAdClicked;
@@ -110,7 +110,9 @@ namespace ZenbeVik
 			}
 
 			if(!isAvailableInterstitial()){
-				m_interstitial.LoadInterstitiaAd();
+				if(m_interstitial != null){
+					m_interstitial.LoadInterstitiaAd();
+				}
 			}
 			else if(m_initializer && m_event != null && m_event.CallbackResult != null){
 				m_event.CallbackResult(new EventResult(EventTypes.FetchSuccess, this));

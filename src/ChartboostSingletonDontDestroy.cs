@@ -40,9 +40,9 @@ namespace ZenbeVik
 		
 		public virtual void Awake()
 		{
-			if (m_instance == null) { 
+			if (m_instance == null || m_instance == this as T) { 
 				lock(syncRoot){
-					if(m_instance == null) {
+					if(m_instance == null || m_instance == this as T) {
 						m_instance = this as T;
 						DontDestroyOnLoad(this);
 					}

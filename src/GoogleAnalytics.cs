@@ -27,6 +27,9 @@ namespace ZenbeVik {
 		/// </summary>
 		public override void Awake () {
 			base.Awake();
+			if(Instance != this) {
+				return;
+			}
 			if(actived) {
 				// Start Google Analytics
 				SA_Singleton<AndroidGoogleAnalytics>.instance.SetTrackerID(id);

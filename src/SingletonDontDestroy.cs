@@ -34,9 +34,9 @@ namespace ZenbeVik {
 		/// own GameObject at once. Subclasses must call base.Awake.
 		/// </summary>
 		public virtual void Awake () {
-			if(m_instance == null) {
+			if(m_instance == null || m_instance == this as T) {
 				lock(syncRoot) {
-					if(m_instance == null) {
+					if(m_instance == null || m_instance == this as T) {
 						m_instance = this as T;
 
 						// DontDestroy

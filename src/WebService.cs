@@ -56,6 +56,9 @@ namespace ZenbeVik {
 		/// </summary>
 		public override void Awake () {
 			base.Awake();
+			if(Instance != this) {
+				return;
+			}
 			
 			setContext(Singleton<Plugin>.Instance.ActivityContext);
 			setApplicationId(ApplicationId);
@@ -87,7 +90,7 @@ namespace ZenbeVik {
 					}
 				}
 			} catch(Exception e){
-				// None
+				Debug.Log("WebService::RequestUserSucces() > " + e.Message);
 			}
 		}
 		

@@ -18,12 +18,15 @@ public class BannerTests
             a.FetchBanner(Advertising.ADMOBILE);
             scene.Run(1);
             a.ShowBanner(Advertising.ADMOBILE);
+            a.ShowBanner(Advertising.ADMOBILE);
             Assert.True(a.isShowBanner(Advertising.ADMOBILE));
             Assert.Equal(50, UnityPlayerResizable.PaddingPxBottom);
 
             a.HideBanner(Advertising.ADMOBILE);
             Assert.False(a.isShowBanner(Advertising.ADMOBILE));
             Assert.Equal(0, UnityPlayerResizable.PaddingPxBottom);
+            a.ConfigurateBanner(BannerPosition.Top, Advertising.ADMOBILE);
+            Assert.False(a.isAvailableBanner(Advertising.ADMOBILE));
             Assert.Equal(new[] { "FetchSuccess 3" }, scene.Events);
         }
     }

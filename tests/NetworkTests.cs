@@ -26,6 +26,25 @@ public class NetworkTests
     }
 
     [Fact]
+    public void ANetworkWithoutItsInterstitialFailsTheShowAndLoadsNothing()
+    {
+        using (Scene scene = new Scene())
+        {
+            AdvertisingAdMobile adMobile = scene.Add<AdvertisingAdMobile>(a => a.actived = true);
+            AdvertisingAudienceNetwork audienceNetwork = scene.Add<AdvertisingAudienceNetwork>();
+            scene.Start();
+
+            adMobile.FetchInterstitial();
+            audienceNetwork.FetchInterstitial();
+            scene.Run(1);
+
+            Assert.False(adMobile.isAvailableInterstitial());
+            Assert.False(adMobile.ShowInterstitial(scene.Listener()));
+            Assert.Equal(new[] { "Failed 3" }, scene.Events);
+        }
+    }
+
+    [Fact]
     public void AnUnknownOrNegativeIdIsNotSupportedBeforeAndAfterTheStart()
     {
         using (Scene scene = new Scene())

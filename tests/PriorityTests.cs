@@ -1,3 +1,4 @@
+using System.Globalization;
 using Stubs;
 using UnityEngine;
 using Xunit;
@@ -8,19 +9,31 @@ public class PriorityTests
     [Fact]
     public void WebServicePriorityIsApplied()
     {
-        using (Scene scene = new Scene("{\"PRIORIDAD\": [{\"OC\": 5, \"OW\": 0, \"CA\": 0, \"PRIORIDAD\": \"3,1\", \"ES\": \"4,1\", \"BV\": 14, \"VAL\": \"0.5,2\", \"CACT\": 1}]}"))
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        // A device whose locale writes decimals with a comma.
+        CultureInfo.CurrentCulture = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+        CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator = ",";
+        CultureInfo.CurrentCulture.NumberFormat.NumberGroupSeparator = ".";
+        try
         {
-            scene.Add<AdvertisingChartboost>(c => c.actived = true);
-            scene.Start();
+            using (Scene scene = new Scene("{\"PRIORIDAD\": [{\"OC\": 5, \"OW\": 0, \"CA\": 0, \"PRIORIDAD\": \"3,1\", \"ES\": \"4,1\", \"BV\": 14, \"VAL\": \"0.5,2\", \"CACT\": 1}]}"))
+            {
+                scene.Add<AdvertisingChartboost>(c => c.actived = true);
+                scene.Start();
 
-            Advertising a = Advertising.Instance;
-            AdvertisingChartboost c = AdvertisingChartboost.Instance;
-            Assert.Equal((5, false, false), (a.frequencyInterstitial, a.enableOfferwall, a.enableRotation));
-            Assert.Equal(new[] { 3, 1 }, a.priority);
-            Assert.Equal(new[] { 4, 1 }, a.priorityInOut);
-            Assert.Equal((14, true), (c.build, c.cact));
-            Assert.Equal(new[] { 0.5f, 2f }, c.values);
-            Assert.True(c.isInitializer());
+                Advertising a = Advertising.Instance;
+                AdvertisingChartboost c = AdvertisingChartboost.Instance;
+                Assert.Equal((5, false, false), (a.frequencyInterstitial, a.enableOfferwall, a.enableRotation));
+                Assert.Equal(new[] { 3, 1 }, a.priority);
+                Assert.Equal(new[] { 4, 1 }, a.priorityInOut);
+                Assert.Equal((14, true), (c.build, c.cact));
+                Assert.Equal(new[] { 0.5f, 2f }, c.values);
+                Assert.True(c.isInitializer());
+            }
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
         }
     }
 

@@ -13,6 +13,7 @@ using ZenbeVik;
 public class Scene : IDisposable
 {
     public readonly GameObject Objects;
+    public readonly Advertising Advertising;
     public readonly List<string> Events = new List<string>();
     private readonly string m_folder = Path.Combine(Path.GetTempPath(), "zenbevik-" + Guid.NewGuid());
 
@@ -25,7 +26,7 @@ public class Scene : IDisposable
         Answer("RequestPriority", priority);
         Objects = new GameObject("Advertising");
         Objects.SetActive(false);
-        Objects.AddComponent<Advertising>();
+        Advertising = Objects.AddComponent<Advertising>();
     }
 
     public T Add<T>(Action<T> setup = null) where T : Component
@@ -87,5 +88,14 @@ public class FailingNetwork : MonoBehaviour, IAdvertisingInterstitial
     {
         e.CallbackResult(new EventResult(EventTypes.Failed, this));
         return false;
+    }
+}
+
+// A game's script that reads the networks' instances in its Awake, before their own Awake has run.
+public class EarlyReader : MonoBehaviour
+{
+    private void Awake()
+    {
+        Debug.Log("EarlyReader::Awake() > " + AdvertisingAdMobile.Instance.name + ", " + AdvertisingChartboost.Instance.name);
     }
 }

@@ -88,6 +88,7 @@ public class ServiceTests
         using (Scene scene = new Scene())
         {
             scene.Add<AdvertisingChartboost>();
+            scene.Add<WebService>(w => w.ApplicationId = 7);
             scene.Start();
             Advertising first = Advertising.Instance;
             AdvertisingChartboost chartboost = AdvertisingChartboost.Instance;
@@ -98,10 +99,28 @@ public class ServiceTests
             copy = new GameObject("Copy");
             copy.AddComponent<AdvertisingChartboost>();
             Assert.True(copy == null);
+            new GameObject("Copy").AddComponent<WebService>();
 
+            Assert.Equal(7, WebService.getApplicationId());
             Assert.Same(first, Advertising.Instance);
             Assert.Same(chartboost, AdvertisingChartboost.Instance);
             Assert.True(scene.Objects != null);
+        }
+    }
+
+    [Fact]
+    public void ASingletonReadBeforeItsAwakeIsKept()
+    {
+        using (Scene scene = new Scene())
+        {
+            scene.Add<EarlyReader>();
+            scene.AddAdMobile();
+            AdvertisingChartboost chartboost = scene.Add<AdvertisingChartboost>();
+            scene.Start();
+
+            Assert.True(scene.Objects != null);
+            Assert.True(AdvertisingAdMobile.Instance.isInitializer());
+            Assert.Same(chartboost, AdvertisingChartboost.Instance);
         }
     }
 }

@@ -33,6 +33,19 @@ public class StartTests
             Assert.Equal(1, connected);
         }
     }
+
+    [Fact]
+    public void WithoutTheWebServiceTheConnectStillFetchesTheInterstitials()
+    {
+        using (Scene scene = new Scene())
+        {
+            scene.Advertising.useWebService = false;
+            scene.AddAdMobile().disabledAutomaticFetchInterstitial = true;
+            scene.Start();
+
+            Assert.True(Advertising.Instance.isAvailableInterstitial(Advertising.ADMOBILE));
+        }
+    }
 }
 
 public class RegistryTests

@@ -36,10 +36,11 @@ namespace ZenbeVik.Utility {
 		public static NetworkInfo getNetworkInfo(int type) {
 			NetworkInfo result = new NetworkInfo(null);
 			try {
-				AndroidJavaClass clazz = new AndroidJavaClass(CLASS);
-				AndroidJavaObject jo = clazz.CallStatic<AndroidJavaObject>("getNetworkInfo", type, Singleton<Plugin>.Instance.ActivityContext);
-				if(jo != null){
-					result = new NetworkInfo(jo);
+				using (AndroidJavaClass clazz = new AndroidJavaClass(CLASS)) {
+					AndroidJavaObject jo = clazz.CallStatic<AndroidJavaObject>("getNetworkInfo", type, Singleton<Plugin>.Instance.ActivityContext);
+					if(jo != null){
+						result = new NetworkInfo(jo);
+					}
 				}
 			} catch(Exception e){
 				// None
@@ -54,10 +55,11 @@ namespace ZenbeVik.Utility {
 		public static NetworkInfo getActiveNetworkInfo() {
 			NetworkInfo result = null;
 			try {
-				AndroidJavaClass clazz = new AndroidJavaClass(CLASS);
-				AndroidJavaObject jo = clazz.CallStatic<AndroidJavaObject>("getActiveNetworkInfo", Singleton<Plugin>.Instance.ActivityContext);
-				if(jo != null){
-					result = new NetworkInfo(jo);
+				using (AndroidJavaClass clazz = new AndroidJavaClass(CLASS)) {
+					AndroidJavaObject jo = clazz.CallStatic<AndroidJavaObject>("getActiveNetworkInfo", Singleton<Plugin>.Instance.ActivityContext);
+					if(jo != null){
+						result = new NetworkInfo(jo);
+					}
 				}
 			} catch(Exception e){
 				// None
@@ -70,8 +72,9 @@ namespace ZenbeVik.Utility {
 		/// </summary>
 		public static bool isNetworkConnected() {
 			try {
-				AndroidJavaClass clazz = new AndroidJavaClass(CLASS);
-				return clazz.CallStatic<bool>("isNetworkConnected", Singleton<Plugin>.Instance.ActivityContext);
+				using (AndroidJavaClass clazz = new AndroidJavaClass(CLASS)) {
+					return clazz.CallStatic<bool>("isNetworkConnected", Singleton<Plugin>.Instance.ActivityContext);
+				}
 			} catch(Exception e){
 				// None
 			}
