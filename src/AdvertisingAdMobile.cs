@@ -135,9 +135,7 @@ namespace ZenbeVik
 				m_eventInterstitial = e;
 			}
 			
-			// m_initializer alone does not guarantee m_interstitial exists; it is null when
-			// enabledInterstitial was off at start-up.
-			if(m_initializer && m_interstitial != null && m_interstitial.IsLoaded()){
+			if(isAvailableInterstitial()){
 				m_interstitial.Show();
 				return true;
 			}
@@ -171,6 +169,8 @@ namespace ZenbeVik
 
 		public bool isAvailableInterstitial()
 		{
+			// m_initializer alone does not guarantee m_interstitial exists; it is null when
+			// enabledInterstitial was off at start-up.
 			return m_initializer && m_interstitial != null && m_interstitial.IsLoaded();
 		}
 
