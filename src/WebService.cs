@@ -25,7 +25,7 @@ namespace ZenbeVik {
 			try {
 				AndroidJavaClass clazz = new AndroidJavaClass(CLASS);
 				return clazz.CallStatic<AndroidJavaObject> ("getContext");
-			} catch(Exception e) {
+			} catch(Exception) {
 			}
 			return null;
 		}

@@ -42,7 +42,7 @@ namespace ZenbeVik.Utility {
 						result = new NetworkInfo(jo);
 					}
 				}
-			} catch(Exception e){
+			} catch(Exception){
 				// None
 			}
 			return result;
@@ -61,7 +61,7 @@ namespace ZenbeVik.Utility {
 						result = new NetworkInfo(jo);
 					}
 				}
-			} catch(Exception e){
+			} catch(Exception){
 				// None
 			}
 			return result;
@@ -75,7 +75,7 @@ namespace ZenbeVik.Utility {
 				using (AndroidJavaClass clazz = new AndroidJavaClass(CLASS)) {
 					return clazz.CallStatic<bool>("isNetworkConnected", Singleton<Plugin>.Instance.ActivityContext);
 				}
-			} catch(Exception e){
+			} catch(Exception){
 				// None
 			}
 			return false;
