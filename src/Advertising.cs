@@ -216,8 +216,7 @@ namespace ZenbeVik
             m_advertisings = new Dictionary<int, IAdvertising>();
             // Networks are found only among components on this same GameObject. Each must
             // implement the interface to be picked up.
-            var adsInterfaces = GetComponents(typeof(Component)).OfType<IAdvertising>().ToArray();
-            foreach (IAdvertising adv in adsInterfaces)
+            foreach (IAdvertising adv in GetComponents(typeof(Component)).OfType<IAdvertising>())
             {
                 // Networks that are already initialised are skipped, so a reconnect does not
                 // initialise them again. They are still re-added to m_advertisings below, because
@@ -236,8 +235,7 @@ namespace ZenbeVik
 
             // Get all components of AdvertisingInterstitial
             m_advertisingsInterstitial = new Dictionary<int, IAdvertisingInterstitial>();
-            var adsInterfacesInterstitial = GetComponents(typeof(Component)).OfType<IAdvertisingInterstitial>().ToArray();
-            foreach (IAdvertisingInterstitial adv in adsInterfacesInterstitial)
+            foreach (IAdvertisingInterstitial adv in GetComponents(typeof(Component)).OfType<IAdvertisingInterstitial>())
             {
                 // Only initialised networks with interstitials enabled take part in interstitial
                 // lookups, including the priority lists.
@@ -249,8 +247,7 @@ namespace ZenbeVik
 
             // Get all components of AdvertisingVideo
             m_advertisingsVideo = new Dictionary<int, IAdvertisingVideo>();
-            var adsInterfacesVideo = GetComponents(typeof(Component)).OfType<IAdvertisingVideo>().ToArray();
-            foreach (IAdvertisingVideo adv in adsInterfacesVideo)
+            foreach (IAdvertisingVideo adv in GetComponents(typeof(Component)).OfType<IAdvertisingVideo>())
             {
                 if (adv.Actived && adv.EnabledVideo && adv.isInitializer())
                 {
@@ -260,8 +257,7 @@ namespace ZenbeVik
 
             // Get all components of AdvertisingBanner
             m_advertisingsBanner = new Dictionary<int, IAdvertisingBanner>();
-            var adsInterfacesBanner = GetComponents(typeof(Component)).OfType<IAdvertisingBanner>().ToArray();
-            foreach (IAdvertisingBanner adv in adsInterfacesBanner)
+            foreach (IAdvertisingBanner adv in GetComponents(typeof(Component)).OfType<IAdvertisingBanner>())
             {
                 // Unlike video and interstitial, banners are registered without checking
                 // isInitializer. Each banner call checks isConfigurateBanner instead.
@@ -329,11 +325,11 @@ namespace ZenbeVik
 
                         // Frequencia e oferwall
                         if (_dictionary.ContainsKey("OC"))
-                            frequencyInterstitial = (int)((Int64)_dictionary["OC"]);
+                            frequencyInterstitial = (int)(Int64)_dictionary["OC"];
                         if (_dictionary.ContainsKey("OW"))
-                            enableOfferwall = (((Int64)_dictionary["OW"]) == 0 ? false : true);
+                            enableOfferwall = (Int64)_dictionary["OW"] != 0;
                         if (_dictionary.ContainsKey("CA"))
-                            enableRotation = (((Int64)_dictionary["CA"]) == 0 ? false : true);
+                            enableRotation = (Int64)_dictionary["CA"] != 0;
                         if (_dictionary.ContainsKey("PRIORIDAD"))
                             priority = Array.ConvertAll<string, int>(((string)_dictionary["PRIORIDAD"]).Split(','), s => int.Parse(s));
                         if (_dictionary.ContainsKey("ES"))
@@ -341,11 +337,11 @@ namespace ZenbeVik
 
                         // Chartboost
                         if (_dictionary.ContainsKey("BV"))
-                            AdvertisingChartboost.Instance.build = (int)((Int64)_dictionary["BV"]);
+                            AdvertisingChartboost.Instance.build = (int)(Int64)_dictionary["BV"];
                         if (_dictionary.ContainsKey("VAL"))
                             AdvertisingChartboost.Instance.values = Array.ConvertAll<string, float>(((string)_dictionary["VAL"]).Split(','), s => float.Parse(s, CultureInfo.InvariantCulture));
                         if (_dictionary.ContainsKey("CACT"))
-                            AdvertisingChartboost.Instance.cact = (((Int64)_dictionary["CACT"]) == 0 ? false : true);
+                            AdvertisingChartboost.Instance.cact = (Int64)_dictionary["CACT"] != 0;
 
                         // Is initializate
                         AdvertisingChartboost.Instance.Initializate(EventInterstitialPriority);
@@ -657,8 +653,7 @@ namespace ZenbeVik
         {
             if (isSupportBanner(advertisingId))
             {
-                IAdvertisingBanner current = m_advertisingsBanner[advertisingId];
-                return current.isConfigurateBanner();
+                return m_advertisingsBanner[advertisingId].isConfigurateBanner();
             }
             return false;
         }
@@ -666,8 +661,7 @@ namespace ZenbeVik
         {
             if (isSupportBanner(advertisingId))
             {
-                IAdvertisingBanner current = m_advertisingsBanner[advertisingId];
-                return current.ConfigurateBanner(position, events);
+                return m_advertisingsBanner[advertisingId].ConfigurateBanner(position, events);
             }
             else
             {
@@ -759,23 +753,22 @@ namespace ZenbeVik
         {
             // Negative ids and calls made before Initializate return false, rather than throwing
             // on the dictionary lookup.
-            return (m_advertisingsInterstitial != null && advertisingId >= 0 ? m_advertisingsInterstitial.ContainsKey(advertisingId) : false);
+            return m_advertisingsInterstitial != null && advertisingId >= 0 && m_advertisingsInterstitial.ContainsKey(advertisingId);
         }
         public bool isSupportVideo(int advertisingId)
         {
-            return (m_advertisingsVideo != null && advertisingId >= 0 ? m_advertisingsVideo.ContainsKey(advertisingId) : false);
+            return m_advertisingsVideo != null && advertisingId >= 0 && m_advertisingsVideo.ContainsKey(advertisingId);
         }
         public bool isSupportBanner(int advertisingId)
         {
-            return (m_advertisingsBanner != null && advertisingId >= 0 ? m_advertisingsBanner.ContainsKey(advertisingId) : false);
+            return m_advertisingsBanner != null && advertisingId >= 0 && m_advertisingsBanner.ContainsKey(advertisingId);
         }
 
         public bool isAvailableInterstitial(int advertisingId)
         {
             if (isSupportInterstitial(advertisingId))
             {
-                IAdvertisingInterstitial current = m_advertisingsInterstitial[advertisingId];
-                return current.isAvailableInterstitial();
+                return m_advertisingsInterstitial[advertisingId].isAvailableInterstitial();
             }
             return false;
         }
@@ -783,8 +776,7 @@ namespace ZenbeVik
         {
             if (isSupportVideo(advertisingId))
             {
-                IAdvertisingVideo current = m_advertisingsVideo[advertisingId];
-                return current.isAvailableVideo();
+                return m_advertisingsVideo[advertisingId].isAvailableVideo();
             }
             return false;
         }
@@ -792,8 +784,7 @@ namespace ZenbeVik
         {
             if (isSupportBanner(advertisingId))
             {
-                IAdvertisingBanner current = m_advertisingsBanner[advertisingId];
-                return current.isAvailableBanner();
+                return m_advertisingsBanner[advertisingId].isAvailableBanner();
             }
             return false;
         }
@@ -801,8 +792,7 @@ namespace ZenbeVik
         {
             if (isSupportBanner(advertisingId))
             {
-                IAdvertisingBanner current = m_advertisingsBanner[advertisingId];
-                return current.isShowBanner();
+                return m_advertisingsBanner[advertisingId].isShowBanner();
             }
             return false;
         }

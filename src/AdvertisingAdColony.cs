@@ -157,7 +157,7 @@ namespace ZenbeVik
             {
                 // Finished or Failed is always sent before Closed, so listeners see the outcome
                 // first.
-                m_event.CallbackResult((ad_shown ? new EventResult(EventTypes.Finished, this) : new EventResult(EventTypes.Failed, this)));
+                m_event.CallbackResult(new EventResult(ad_shown ? EventTypes.Finished : EventTypes.Failed, this));
                 m_event.CallbackResult(new EventResult(EventTypes.Closed, this));
             }
         }
@@ -174,7 +174,7 @@ namespace ZenbeVik
             m_available =  (availability && zoneId == AdColonyZoneId);
             if (m_event != null && m_event.CallbackResult != null)
             {
-                m_event.CallbackResult(m_available ? new EventResult(EventTypes.FetchSuccess, this) : new EventResult(EventTypes.FetchFailed, this));
+                m_event.CallbackResult(new EventResult(m_available ? EventTypes.FetchSuccess : EventTypes.FetchFailed, this));
             }
         }
     }

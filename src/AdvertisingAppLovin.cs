@@ -95,7 +95,7 @@ namespace ZenbeVik
 			}
 			else{
 				if(m_eventInterstitial != null && m_eventInterstitial.CallbackResult != null){
-					m_eventInterstitial.CallbackResult(new EventResult(EventTypes.Failed, this));;
+					m_eventInterstitial.CallbackResult(new EventResult(EventTypes.Failed, this));
 				}						
 			}
 
