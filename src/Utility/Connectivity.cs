@@ -25,9 +25,9 @@ namespace ZenbeVik.Utility {
 		
 		public static readonly int BLUETOOTH = 7;
 		
-		public static readonly int UMMY = 8;
+		public static readonly int DUMMY = 8;
 		public static readonly int ETHERNET = 9;
-		public static readonly int NETWORK_PREFERENCE = 1;
+		public static readonly int NETWORK_PREFERENCE = WIFI;
 		
 		/// <summary>
 		/// Never returns null: on an exception or a null answer it returns a NetworkInfo that wraps
